@@ -378,7 +378,7 @@ namespace Ralrotix.Utility.Files
 
             for (int i = 0; i < document.Pages.Count; i++)
             {
-                Page page = document.Pages[i];
+                TallComponents.PDF.Rasterizer.Page page = document.Pages[i];
                 float dpix = 300f / 72f;
                 using (Bitmap bmp = new Bitmap((int)(dpix * page.Width), (int)(dpix * page.Height)))
                 {

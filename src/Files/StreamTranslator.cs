@@ -97,7 +97,6 @@ namespace Ralrotix.Utility.Files
                 netStream.Write( bytCommand, 0, bytCommand.Length );
             }
             netStream.Flush();
-            netStream.Write( bytCommand, 0, bytCommand.Length );
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Ralrotix.Utility.Rss
+{
+    /// <summary>
+    /// The Channel entity held by ChannelCollection.
+    /// </summary>
+    public class Channel
+    {
+    }
+}
