@@ -370,7 +370,7 @@ namespace Ralrotix.Utility.Files
             }
 
 
-            string targetImageFile = TargetFile.Substring(0, TargetFile.Length - ((new FileInfo(TargetFile).Extension.Length) + 1));
+            string targetImageFile = TargetFile.Substring(0, TargetFile.Length - new FileInfo(TargetFile).Extension.Length);
             if (document.Pages.Count > 0 && !Directory.Exists(targetImageFile))
             {
                 Directory.CreateDirectory(targetImageFile);

@@ -118,7 +118,7 @@ namespace Ralrotix.Utility.Helper
 
                 Dictionary<string, string> exceptions = new Dictionary<string, string>();
 
-                exceptions.Add("tyoe", ex.GetType().Name);
+                exceptions.Add("type", ex.GetType().Name);
                 exceptions.Add("message", ex.Message);
                 exceptions.Add("source", ex.StackTrace);
                 exceptions.Add("datetime", DateTime.UtcNow.ToLocalTime().ToString());

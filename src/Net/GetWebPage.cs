@@ -96,6 +96,7 @@ namespace Ralrotix.Utility.Net
                             Match match = regex.Match( headers[ i ] );
                             if ( match.Success )
                             {
+                                resp.Close();
                                 return System.Text.Encoding.GetEncoding( match.Groups[ 1 ].ToString() );
                             }
                         }
@@ -103,6 +104,7 @@ namespace Ralrotix.Utility.Net
                     }
                     // With no charset in the header, the body is downloaded with the system
                     // default encoding and searched for a charset declaration in the markup.
+                    resp.Close();
                     string results = GetWebPageByHttpWeb( sUrl, System.Text.Encoding.Default );
 
                     Regex regex1 = new Regex( @"charset=([\w-]*)\.*", RegexOptions.IgnoreCase );
