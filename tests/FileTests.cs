@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
@@ -34,7 +35,7 @@ namespace Ralrotix.Utility.Tests
             Assert.Equal("一二三", File.ReadAllText(file, Encoding.UTF8));
             FileOperation.WriteFile(folder, file, "新", true);
             Assert.Equal("新", File.ReadAllText(file, Encoding.UTF8));
-            Assert.Equal(Encoding.UTF8.GetPreamble(), File.ReadAllBytes(file).AsSpanPrefix(3));
+            Assert.Equal(Encoding.UTF8.GetPreamble(), File.ReadAllBytes(file).Take(3));
 
             var other = Path.Combine(folder, "b.txt");
             FileOperation.WriteFile(other, "b");
@@ -152,16 +153,6 @@ namespace Ralrotix.Utility.Tests
                     }
                 }
             }
-        }
-    }
-
-    internal static class ByteArrayExtensions
-    {
-        public static byte[] AsSpanPrefix(this byte[] bytes, int count)
-        {
-            var prefix = new byte[count];
-            Array.Copy(bytes, prefix, count);
-            return prefix;
         }
     }
 }
