@@ -51,11 +51,16 @@ namespace Ralrotix.Utility
         /// <param name="e"></param>
         protected void Session_Start(object sender, EventArgs e)
         {
-            if (!htUser.Contains(Session.SessionID))
+            // Sessions start on several request threads at once, so the number and the table
+            // are changed under one lock.
+            lock (htUser.SyncRoot)
             {
-                // Numbers are raised before use, so the first session gets 10001.
-                intUserID++;
-                htUser.Add(Session.SessionID, intUserID);
+                if (!htUser.Contains(Session.SessionID))
+                {
+                    // Numbers are raised before use, so the first session gets 10001.
+                    intUserID++;
+                    htUser.Add(Session.SessionID, intUserID);
+                }
             }
         }
         /// <summary>
@@ -67,9 +72,12 @@ namespace Ralrotix.Utility
         {
             // Session_End is raised only for in-process session state. Under other session modes
             // entries are not removed here.
-            if (htUser.Contains(Session.SessionID))
+            lock (htUser.SyncRoot)
             {
-                htUser.Remove(Session.SessionID);
+                if (htUser.Contains(Session.SessionID))
+                {
+                    htUser.Remove(Session.SessionID);
+                }
             }
         }
     }

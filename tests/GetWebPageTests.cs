@@ -51,6 +51,10 @@ namespace Ralrotix.Utility.Tests
                             response.ContentType = "text/html";
                             body = gb2312.GetBytes("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=gb2312\"><p>" + Chinese + "</p>");
                             break;
+                        case "/quoted":
+                            response.ContentType = "text/html";
+                            body = gb2312.GetBytes("<meta charset=\"gb2312\"><p>" + Chinese + "</p>");
+                            break;
                         case "/language":
                             body = Encoding.UTF8.GetBytes(context.Request.Headers["Accept-Language"] + " " + Chinese);
                             break;
@@ -82,6 +86,7 @@ namespace Ralrotix.Utility.Tests
                 Assert.Equal("gb2312", GetWebPage.GetWebPageEncoding(server.Url + "header").WebName);
                 Assert.Equal("<p>" + Chinese + "</p>", GetWebPage.GetWebPageByHttpWeb(server.Url + "header"));
                 Assert.Contains("<p>" + Chinese + "</p>", GetWebPage.GetWebPageByHttpWeb(server.Url + "markup"));
+                Assert.Equal("gb2312", GetWebPage.GetWebPageEncoding(server.Url + "quoted").WebName);
             }
         }
 

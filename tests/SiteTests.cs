@@ -207,7 +207,8 @@ namespace Ralrotix.Utility.Tests
             Assert.Equal("203.0.113.7", ip(new Dictionary<string, string> { { "Via", "1.1 proxy" }, { "X-Forwarded-For", "203.0.113.7, 198.51.100.9" } }));
             Assert.Equal("198.51.100.9", ip(new Dictionary<string, string> { { "Via", "1.1 proxy" }, { "X-Forwarded-For", "192.168.1.5, 198.51.100.9" } }));
             Assert.Equal("192.168.1.5", ip(new Dictionary<string, string> { { "Via", "1.1 proxy" }, { "X-Forwarded-For", "192.168.1.5" } }));
-            Assert.Equal("203.0.113.7", ip(new Dictionary<string, string> { { "X-Forwarded-For", "203.0.113.7" } }));
+            // Without a proxy the client wrote the header itself.
+            Assert.Equal("127.0.0.1", ip(new Dictionary<string, string> { { "X-Forwarded-For", "203.0.113.7" } }));
         }
 
         [Fact]

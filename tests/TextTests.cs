@@ -108,6 +108,8 @@ namespace Ralrotix.Utility.Tests
         {
             Assert.Matches("^[0-9A-Z]{8}$", UserLogin.CreateRandomCode(8));
             Assert.Equal(string.Empty, UserLogin.CreateRandomCode(0));
+            // All ten digits and 26 letters come up, not half of them.
+            Assert.Equal(36, UserLogin.CreateRandomCode(2000).Distinct().Count());
 
             var text = UserLogin.stxt(4);
             Assert.Equal(4, text.Length);

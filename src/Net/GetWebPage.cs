@@ -63,6 +63,7 @@ namespace Ralrotix.Utility.Net
             }
             else
             {
+                resp.Close();
                 throw new WebException( "连接失败", System.Net.WebExceptionStatus.ConnectFailure );
             }
 
@@ -90,9 +91,9 @@ namespace Ralrotix.Utility.Net
                         // The header name is compared with exact, case-sensitive equality.
                         if ( headers.Keys[ i ].Equals( "Content-Type" ) )
                         {
-                            // Captures letters, digits, '_' and '-' after "charset=". For example,
-                            // "text/html; charset=utf-8" gives "utf-8".
-                            Regex regex = new Regex( @"charset=([\w-]*)\.*", RegexOptions.IgnoreCase );
+                            // Captures letters, digits, '_' and '-' after "charset=" and an optional
+                            // quote. For example, "text/html; charset=utf-8" gives "utf-8".
+                            Regex regex = new Regex( @"charset=[""']?([\w-]*)\.*", RegexOptions.IgnoreCase );
                             Match match = regex.Match( headers[ i ] );
                             if ( match.Success )
                             {
@@ -107,12 +108,16 @@ namespace Ralrotix.Utility.Net
                     resp.Close();
                     string results = GetWebPageByHttpWeb( sUrl, System.Text.Encoding.Default );
 
-                    Regex regex1 = new Regex( @"charset=([\w-]*)\.*", RegexOptions.IgnoreCase );
+                    Regex regex1 = new Regex( @"charset=[""']?([\w-]*)\.*", RegexOptions.IgnoreCase );
                     Match match1 = regex1.Match( results );
                     if ( match1.Success )
                     {
                         return System.Text.Encoding.GetEncoding( match1.Groups[ 1 ].ToString() );
                     }
+                }
+                else
+                {
+                    resp.Close();
                 }
                 return System.Text.Encoding.Default;
             }

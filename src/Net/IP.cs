@@ -32,7 +32,9 @@ namespace Ralrotix.Utility.Net
 
             if (returnUserIP.Equals("0.0.0.0") || string.IsNullOrEmpty(returnUserIP))
             {
-                if (context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
+                // The forwarded address is taken only through a proxy (HTTP_VIA); without one the
+                // client wrote the header itself.
+                if (context.Request.ServerVariables["HTTP_VIA"] != null && context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
                 {
                     returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',')[0].Trim();
 

@@ -26,17 +26,17 @@ namespace Ralrotix.Utility.Web
                 for (var i = 0; i < strlength; i++)
                 {
                     rng.GetBytes(buffer);
-                    // The mask clears the sign bit so that Seed % 10 and Seed % 26 are never
-                    // negative.
+                    // The mask clears the sign bit so that the digit and the letter are never
+                    // negative. The lowest bit picks digit or letter, the bits above it pick which.
                     Seed = BitConverter.ToInt32(buffer, 0) & int.MaxValue;
                     if (Seed % 2 == 0)
                     {
-                        Chr = (char)(((ushort)'0') + ((ushort)(Seed % 10)));
+                        Chr = (char)(((ushort)'0') + ((ushort)(Seed / 2 % 10)));
                     }
                     else
                     {
                         // Letters are always uppercase A–Z.
-                        Chr = (char)(((ushort)'A') + ((ushort)(Seed % 26)));
+                        Chr = (char)(((ushort)'A') + ((ushort)(Seed / 2 % 26)));
                     }
                     result = result + Chr;
                 }
@@ -146,14 +146,19 @@ namespace Ralrotix.Utility.Web
                     int x2 = random.Next(image.Width);
                     int y1 = random.Next(image.Height);
                     int y2 = random.Next(image.Height);
-                    g.DrawLine(new Pen(Color.Silver), x1, y1, x2, y2);
+                    using (var pen = new Pen(Color.Silver))
+                    {
+                        g.DrawLine(pen, x1, y1, x2, y2);
+                    }
                 }
 
                 // The text is drawn after the lines so that it sits on top of them. The dots drawn
                 // next go over the text.
-                var font = new System.Drawing.Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic));
-                var brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Blue, Color.DarkRed, 1.2f, true);
-                g.DrawString(checkCode, font, brush, 2, 2);
+                using (var font = new System.Drawing.Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic)))
+                using (var brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Blue, Color.DarkRed, 1.2f, true))
+                {
+                    g.DrawString(checkCode, font, brush, 2, 2);
+                }
 
                 //画图片的前景干扰点
                 for (int i = 0; i < 100; i++)
@@ -165,7 +170,10 @@ namespace Ralrotix.Utility.Web
                     image.SetPixel(x, y, Color.FromArgb(random.Next()));
                 }
                 //画图片的边框线
-                g.DrawRectangle(new Pen(Color.Silver), 0, 0, image.Width - 1, image.Height - 1);
+                using (var pen = new Pen(Color.Silver))
+                {
+                    g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1);
+                }
                 var ms = new System.IO.MemoryStream(); //MemoryStream对象
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
                 // This requires a current HttpContext. ClearContent drops anything already
