@@ -87,10 +87,9 @@ namespace Ralrotix.Utility
         {
             int weekOfYear = 0;
             DateTime dt = DateTime.Parse(dtime.Year.ToString() + "-1-1");
-            // The count rises on day DayOfWeek(1 January)+1, then every 7 days after, up to
-            // DayOfYear. If 1 January is a Sunday (0), days 1–7 give 1 and day 8 gives 2. Days
-            // before the first counted day give 0.
-            for (int i = (int)dt.DayOfWeek + 1; i <= dtime.DayOfYear; i = i + 7)
+            // Weeks start on Sunday: the count rises on 1 January, then on every Sunday after it,
+            // up to DayOfYear. If 1 January is a Saturday, it gives 1 and 2 January gives 2.
+            for (int i = 1 - (int)dt.DayOfWeek; i <= dtime.DayOfYear; i = i + 7)
             {
                 weekOfYear++;
             }

@@ -49,7 +49,9 @@ namespace Ralrotix.Utility
             XmlSerializer k_serializer = new XmlSerializer( typeof( TKey ) );
             XmlSerializer v_serializer = new XmlSerializer( typeof( TValue ) );
             //空对象不序列化
-            if ( reader.IsEmptyElement || !reader.Read() )
+            // An empty wrapper element is read past too, so the reader stands after it.
+            bool isEmpty = reader.IsEmptyElement;
+            if ( !reader.Read() || isEmpty )
                 return;
             //序列化返回集合
             while ( reader.NodeType != XmlNodeType.EndElement ) {

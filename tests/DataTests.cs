@@ -76,8 +76,8 @@ namespace Ralrotix.Utility.Tests
             // 1 January 2023 is a Sunday and 1 January 2022 a Saturday.
             Assert.Equal(1, DateTimeManage.getWeekOfYear(new DateTime(2023, 1, 7)));
             Assert.Equal(2, DateTimeManage.getWeekOfYear(new DateTime(2023, 1, 8)));
-            Assert.Equal(0, DateTimeManage.getWeekOfYear(new DateTime(2022, 1, 6)));
-            Assert.Equal(1, DateTimeManage.getWeekOfYear(new DateTime(2022, 1, 7)));
+            Assert.Equal(1, DateTimeManage.getWeekOfYear(new DateTime(2022, 1, 1)));
+            Assert.Equal(2, DateTimeManage.getWeekOfYear(new DateTime(2022, 1, 7)));
         }
 
         [Fact]
@@ -147,6 +147,15 @@ namespace Ralrotix.Utility.Tests
             writer = new StringWriter();
             serializer.Serialize(writer, empty);
             Assert.Empty((SerializableDictionary<string, int>)serializer.Deserialize(new StringReader(writer.ToString())));
+
+            // An empty dictionary inside another is read past, so the entry after it is read too.
+            var nested = new SerializableDictionary<string, SerializableDictionary<string, int>> { { "empty", empty }, { "full", dictionary } };
+            serializer = new XmlSerializer(nested.GetType());
+            writer = new StringWriter();
+            serializer.Serialize(writer, nested);
+            var nestedCopy = (SerializableDictionary<string, SerializableDictionary<string, int>>)serializer.Deserialize(new StringReader(writer.ToString()));
+            Assert.Empty(nestedCopy["empty"]);
+            Assert.Equal(dictionary, nestedCopy["full"]);
         }
 
         private static List<string> ColumnNames(DataTable table)

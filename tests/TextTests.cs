@@ -45,6 +45,8 @@ namespace Ralrotix.Utility.Tests
             var stream = new MemoryStream(new byte[] { 1, 2, 3 });
             Assert.Equal(new byte[] { 1, 2, 3 }, Switch.StreamToBytes(stream));
             Assert.Equal(0, stream.Position);
+            stream.Position = 2;
+            Assert.Equal(new byte[] { 1, 2, 3 }, Switch.StreamToBytes(stream));
         }
 
         [Fact]
@@ -76,11 +78,16 @@ namespace Ralrotix.Utility.Tests
             string none = null;
             SecUtility.CheckParameter(ref none, true, false, true, true, 1, "p");
             Assert.Throws<ArgumentNullException>(() => SecUtility.CheckParameter(ref none, false, true, false, false, 0, "p"));
-            foreach (var bad in new[] { "Sandra", "a' or 1", "   ", "abcd", "a,b" })
+            foreach (var bad in new[] { "and", "a' or 1", "   ", "abcd", "a,b" })
             {
                 string item = bad;
                 Assert.Throws<ArgumentException>(() => SecUtility.CheckParameter(ref item, true, true, true, true, 3, "p"));
             }
+
+            string name = "Sandra";
+            SecUtility.CheckParameter(ref name, true, true, true, true, 0, "p");
+            string upper = "DELETE FROM t";
+            Assert.Throws<ArgumentException>(() => SecUtility.CheckParameter(ref upper, true, true, true, true, 0, "p"));
 
             string[] array = { " a", "b " };
             SecUtility.CheckArrayParameter(ref array, true, true, true, true, 0, "arr");

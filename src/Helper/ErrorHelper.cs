@@ -4,6 +4,7 @@ using System.Web;
 using System.Xml;
 using System.IO;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using Ralrotix.Utility.Net;
 
 namespace Ralrotix.Utility.Helper
@@ -25,6 +26,7 @@ namespace Ralrotix.Utility.Helper
         /// </summary>
         /// <param name="ex">An <see cref="Exception"/>   that represents the error.</param>
         /// <param name="Context">An <see cref="HttpContext"/>     that represents the context of the error.</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void WriteLog(Exception ex, HttpContext Context)
         {
             var date = DateTime.UtcNow.ToLocalTime();
@@ -86,6 +88,7 @@ namespace Ralrotix.Utility.Helper
             doc.Save(url);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void WriteLog(Exception ex)
         {
             try
@@ -140,7 +143,7 @@ namespace Ralrotix.Utility.Helper
             {
                 try
                 {
-                    System.IO.File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + @"ErrorLog/error.log", e.Message);
+                    System.IO.File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + @"ErrorLog/error.log", e.Message + Environment.NewLine);
                 }
                 catch
                 { }

@@ -60,20 +60,19 @@ namespace Ralrotix.Utility.Text
         /// <returns>重新格式化后的字符串</returns>
         public static string reformatSpecailHTML_toHTML ( string p_strOldStr, string p_strSeparator_n, string p_strSeparator_r )
         {
-            // Each pass replaces one occurrence, in the order "&lt;", "&gt", then the two
+            // Each pass replaces one occurrence, in the order "&lt;", "&gt;", then the two
             // separators, until none remains. Both separators must be non-null and non-empty,
             // because IndexOf("") returns 0 and the loop would never end.
-            while ( p_strOldStr.IndexOf( "&lt;" ) > -1 || p_strOldStr.IndexOf( "&gt" ) > -1 || p_strOldStr.IndexOf( p_strSeparator_n ) > -1 || p_strOldStr.IndexOf( p_strSeparator_r ) > -1 )
+            while ( p_strOldStr.IndexOf( "&lt;" ) > -1 || p_strOldStr.IndexOf( "&gt;" ) > -1 || p_strOldStr.IndexOf( p_strSeparator_n ) > -1 || p_strOldStr.IndexOf( p_strSeparator_r ) > -1 )
             {
                 if ( p_strOldStr.IndexOf( "&lt;" ) > -1 )
                 {
                     p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&lt;" ) ) + "<" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&lt;" ) + 4 );
                 }
-                else if ( p_strOldStr.IndexOf( "&gt" ) > -1 )
+                else if ( p_strOldStr.IndexOf( "&gt;" ) > -1 )
                 {
-                    // "&gt" is found without its ';' but four characters are dropped, so "a&gt;b"
-                    // becomes "a>b".
-                    p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&gt" ) ) + ">" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&gt" ) + 4 );
+                    // "&gt;" is four characters, so "a&gt;b" becomes "a>b".
+                    p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&gt;" ) ) + ">" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&gt;" ) + 4 );
                 }
                 else if ( p_strOldStr.IndexOf( p_strSeparator_n ) > -1 )
                 {
@@ -130,15 +129,15 @@ namespace Ralrotix.Utility.Text
         {
             // Same loop as reformatSpecailHTML_toHTML, except that each separator becomes a single
             // space instead of "<br>".
-            while ( p_strOldStr.IndexOf( "&lt;" ) > -1 || p_strOldStr.IndexOf( "&gt" ) > -1 || p_strOldStr.IndexOf( p_strSeparator_n ) > -1 || p_strOldStr.IndexOf( p_strSeparator_r ) > -1 )
+            while ( p_strOldStr.IndexOf( "&lt;" ) > -1 || p_strOldStr.IndexOf( "&gt;" ) > -1 || p_strOldStr.IndexOf( p_strSeparator_n ) > -1 || p_strOldStr.IndexOf( p_strSeparator_r ) > -1 )
             {
                 if ( p_strOldStr.IndexOf( "&lt;" ) > -1 )
                 {
                     p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&lt;" ) ) + "<" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&lt;" ) + 4 );
                 }
-                else if ( p_strOldStr.IndexOf( "&gt" ) > -1 )
+                else if ( p_strOldStr.IndexOf( "&gt;" ) > -1 )
                 {
-                    p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&gt" ) ) + ">" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&gt" ) + 4 );
+                    p_strOldStr = p_strOldStr.Substring( 0, p_strOldStr.IndexOf( "&gt;" ) ) + ">" + p_strOldStr.Substring( p_strOldStr.IndexOf( "&gt;" ) + 4 );
                 }
                 else if ( p_strOldStr.IndexOf( p_strSeparator_n ) > -1 )
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace Ralrotix.Utility.Text
 {
@@ -36,9 +37,9 @@ namespace Ralrotix.Utility.Text
                 // Make sure we didn't get nasty input
                 foreach (string item in SQL_injdata.Split('|'))
                 {
-                    // This is a plain case-sensitive substring test against each listed word. For
-                    // example, "Sandra" is rejected because it contains "and".
-                    if (param.Contains(item))
+                    // Listed words match whole and in any case, the listed marks anywhere. For
+                    // example, "SELECT" is rejected and "Sandra" is not.
+                    if (Regex.IsMatch(param, char.IsLetter(item[0]) ? @"\b" + item + @"\b" : Regex.Escape(item), RegexOptions.IgnoreCase))
                     {
                         throw new System.ArgumentException("The parameter '" + paramName + "' is not safe.", paramName);
                     }
@@ -86,13 +87,14 @@ namespace Ralrotix.Utility.Text
             Hashtable paramValues = new Hashtable(param.Length);
             // Elements are checked from last to first, so when several fail the highest index is
             // reported. Each element is trimmed in place before the duplicate test, so " a" and
-            // "a" count as duplicates. Hashtable keys cannot be null, so a null element let
-            // through by checkForNull=false makes Contains throw ArgumentNullException.
+            // "a" count as duplicates. A null element let through by checkForNull=false is not
+            // a Hashtable key, so it is not checked for duplicates.
             for (int i = (param.Length - 1); i >= 0; i--)
             {
                 // validate every item in the array
                 CheckParameter(ref param[i], checkForSQL, checkForNull, checkIfEmpty, checkForCommas, maxSize,
                   paramName + "[ " + i.ToString(CultureInfo.InvariantCulture) + " ]");
+                if (param[i] == null) continue;
                 // Look for duplicates
                 if (paramValues.Contains(param[i]))
                 {

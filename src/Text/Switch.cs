@@ -244,11 +244,13 @@ namespace Ralrotix.Utility.Text
         /// <returns></returns>
         public static byte[] StreamToBytes(System.IO.Stream stream)
         {
-            // The stream must be seekable, since Length and Seek throw otherwise. Bytes are read
-            // from the current position with one Read call. The stream is then rewound to the
-            // start so the caller can read it again.
+            // The stream must be seekable, since Length and Seek throw otherwise. The whole stream
+            // is read from the start, Read being called until it is all in or the stream ends.
+            // The stream is then rewound to the start so the caller can read it again.
             byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            stream.Seek(0, System.IO.SeekOrigin.Begin);
+            int offset = 0, count;
+            while (offset < bytes.Length && (count = stream.Read(bytes, offset, bytes.Length - offset)) > 0) offset += count;
 
             //设置当前流的位置为流的开始
             stream.Seek(0, System.IO.SeekOrigin.Begin);
