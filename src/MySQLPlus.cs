@@ -33,7 +33,7 @@ namespace Ralrotix.Utility
                     // or empty, the WEBCast entry is used.
                     if (string.IsNullOrEmpty(ConfigurationManager.AppSettings["DefaultConnectionString"]))
                     {
-                        if (string.IsNullOrEmpty(ConfigurationManager.ConnectionStrings["WEBCast"].ConnectionString))
+                        if (string.IsNullOrEmpty(ConfigurationManager.ConnectionStrings["WEBCast"]?.ConnectionString))
                         {
                             throw new Exception("ConnectionStrings is not exists");
                         }

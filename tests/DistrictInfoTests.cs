@@ -60,6 +60,8 @@ namespace Ralrotix.Utility.Tests
             Assert.Equal(0, DistrictInfo.getTownship(1).TownshipID);
             Assert.Empty(DistrictInfo.getCityList(99));
             Assert.Equal("0|4401|440111", DistrictInfo.getAddressID("无此省|广州市|白云区"));
+            Assert.Equal(string.Empty, DistrictInfo.getAddressInfoByDistrictName("无此区"));
+            Assert.Equal(string.Empty, DistrictInfo.getAddressInfoByDistrictID(990101));
         }
 
         [Fact]

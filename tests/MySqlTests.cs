@@ -68,6 +68,13 @@ namespace Ralrotix.Utility.Tests
             Assert.Null(DistrictInfoMySql.getRegional(9));
             Assert.Empty(DistrictInfoMySql.getTownshipList(120101));
             Assert.Equal(string.Empty, DistrictInfoMySql.getAddressInfo("11|1101"));
+            // IDs and names with no row give empty names and IDs of 0.
+            Assert.Equal(string.Empty, DistrictInfoMySql.getAddressInfo("99|9901|990101"));
+            Assert.Equal(string.Empty, DistrictInfoMySql.getAddressInfoByDistrictName("无此区"));
+            Assert.Equal(string.Empty, DistrictInfoMySql.getAddressInfoByDistrictID(990101));
+            Assert.Equal("0|0|0", DistrictInfoMySql.getAddressID("无此省|无此市|无此区"));
+            Assert.Equal("0|0|0", DistrictInfoMySql.getAddressIDByDistrictName("无此区"));
+            Assert.Equal("0|0|0", DistrictInfoMySql.getAddressIDByDistrictID(990101));
             Assert.Equal(string.Empty, DistrictInfoMySql.getAddressID("广东省"));
         }
 

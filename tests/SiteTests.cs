@@ -68,6 +68,7 @@ namespace Ralrotix.Utility.Tests
             var reply = Send(Jobs + "?" + Query("job", "district", "id", "11|1101|110101", "name", "广东省|广州市|白云区",
                 "district", "白云区", "province", "44", "township", "景山街道"));
             Assert.Equal("北京市东城区\n44|4401|440111\n广东省广州市白云区|44|4401|440111\n广州市:510000,深圳市:518000|True\n110101002\n", reply.Body);
+            Assert.Equal("|0|0|0\n", Send(Jobs + "?" + Query("job", "district", "district", "无此区")).Body);
         }
 
         [Fact]

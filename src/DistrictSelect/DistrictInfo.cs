@@ -38,7 +38,7 @@ namespace Ralrotix.Utility.DistrictSelect
             District district = getDistrict(DistrictName);
             City city = getCity(district.CityID);
             Province province = getProvince(city.ProvinceID);
-            return province.Name.ToString() + city.Name.ToString() + district.Name.ToString();
+            return province.Name + city.Name + district.Name;
         }
         public static string getAddressInfoByDistrictID(int DistrictID)
         {
@@ -46,7 +46,7 @@ namespace Ralrotix.Utility.DistrictSelect
             District district = getDistrict(DistrictID);
             City city = getCity(district.CityID);
             Province province = getProvince(city.ProvinceID);
-            return province.Name.ToString() + city.Name.ToString() + district.Name.ToString();
+            return province.Name + city.Name + district.Name;
         }
         /// <param name="AddressInfo">广东省|广州市|白云区</param>
         public static string getAddressID(string AddressInfo)

@@ -33,14 +33,15 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 // Each part must be a whole number, or int.Parse throws. A part of "0" skips the
                 // query and yields an empty model, so a code such as "0|0|0" runs no query at all.
-                var p = getProvince(int.Parse(ss[0]));
-                var ci = getCity(int.Parse(ss[1]));
-                var d = getDistrict(int.Parse(ss[2]));
+                // An ID with no row yields an empty model too, whose null Name adds nothing.
+                var p = getProvince(int.Parse(ss[0])) ?? new Province();
+                var ci = getCity(int.Parse(ss[1])) ?? new City();
+                var d = getDistrict(int.Parse(ss[2])) ?? new District();
 
                 // When the province and city names are equal, the city name is left out. For
                 // example, province "A", city "A" and district "B" give "AB" rather than "AAB". In
                 // every other case all three names are joined with no separator.
-                return p.Name + (p.Name.Equals(ci.Name) ? string.Empty : ci.Name) + d.Name;
+                return p.Name + (string.Equals(p.Name, ci.Name) ? string.Empty : ci.Name) + d.Name;
             }
             return string.Empty;
         }
@@ -54,13 +55,13 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             // The lookup walks upward from the district to its city, then to that city's province.
             // The district name therefore decides which city and province appear.
-            var d = getDistrict(DistrictName);
-            var ci = getCity(d.CityID);
-            var p = getProvince(ci.ProvinceID);
+            var d = getDistrict(DistrictName) ?? new District();
+            var ci = getCity(d.CityID) ?? new City();
+            var p = getProvince(ci.ProvinceID) ?? new Province();
 
             // Unlike getAddressInfo, the city name is always included here, even when it equals
             // the province name.
-            return p.Name.ToString() + ci.Name.ToString() + d.Name.ToString();
+            return p.Name + ci.Name + d.Name;
         }
 
         /// <summary>
@@ -70,13 +71,13 @@ namespace Ralrotix.Utility.DistrictSelect
         /// <returns>省市 区</returns>
         public static string getAddressInfoByDistrictID(int DistrictID)
         {
-            // The chain goes district, then CityID, then ProvinceID. An ID of 0 at any step gives
-            // an empty model whose names come from the model's defaults.
-            var d = getDistrict(DistrictID);
-            var ci = getCity(d.CityID);
-            var p = getProvince(ci.ProvinceID);
+            // The chain goes district, then CityID, then ProvinceID. An ID of 0 or with no row at
+            // any step gives an empty model whose names come from the model's defaults.
+            var d = getDistrict(DistrictID) ?? new District();
+            var ci = getCity(d.CityID) ?? new City();
+            var p = getProvince(ci.ProvinceID) ?? new Province();
 
-            return p.Name.ToString() + ci.Name.ToString() + d.Name.ToString();
+            return p.Name + ci.Name + d.Name;
         }
 
         /// <summary>
@@ -97,7 +98,7 @@ namespace Ralrotix.Utility.DistrictSelect
                 // Each name is resolved on its own table, so a city or district name shared by
                 // several rows resolves to whichever row the reader returns first. The district ID
                 // is turned into text by the string concatenation itself.
-                return getProvince(ss[0]).ProvinceID.ToString() + "|" + getCity(ss[1]).CityID.ToString() + "|" + getDistrict(ss[2]).DistrictID;
+                return (getProvince(ss[0]) ?? new Province()).ProvinceID.ToString() + "|" + (getCity(ss[1]) ?? new City()).CityID.ToString() + "|" + (getDistrict(ss[2]) ?? new District()).DistrictID;
             }
             return string.Empty;
         }
@@ -111,9 +112,9 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             // The district name alone drives the whole code. With a duplicated district name, the
             // first matching row decides the city and province.
-            var d = getDistrict(DistrictName);
-            var ci = getCity(d.CityID);
-            var p = getProvince(ci.ProvinceID);
+            var d = getDistrict(DistrictName) ?? new District();
+            var ci = getCity(d.CityID) ?? new City();
+            var p = getProvince(ci.ProvinceID) ?? new Province();
 
             // The result has the same "p|c|d" shape that getAddressInfo accepts, so the two
             // methods round-trip for IDs that exist.
@@ -129,9 +130,9 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             // The result is built the same way as in getAddressIDByDistrictName, but the walk
             // starts from the district's ID.
-            var d = getDistrict(DistrictID);
-            var ci = getCity(d.CityID);
-            var p = getProvince(ci.ProvinceID);
+            var d = getDistrict(DistrictID) ?? new District();
+            var ci = getCity(d.CityID) ?? new City();
+            var p = getProvince(ci.ProvinceID) ?? new Province();
 
             return p.ProvinceID.ToString() + "|" + ci.CityID.ToString() + "|" + d.DistrictID;
         }

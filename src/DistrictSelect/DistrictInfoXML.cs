@@ -34,12 +34,12 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 var province = getProvince(int.Parse(AddressIDs[0]));
                 var city = getCity(int.Parse(AddressIDs[1]));
-                // A missing ID returns a default entity whose Name is presumably unset, so that
-                // Equals or concatenation can fail or yield a partial address.
+                // A missing ID returns a default entity whose Name is null, which adds nothing to
+                // the address.
                 var district = getDistrict(int.Parse(AddressIDs[2]));
                 // The city name is left out when it equals the province name, so a province and
                 // city both named "X" with district "Y" give "XY" instead of "XXY".
-                return province.Name + (province.Name.Equals(city.Name) ? string.Empty : city.Name) + district.Name;
+                return province.Name + (string.Equals(province.Name, city.Name) ? string.Empty : city.Name) + district.Name;
             }
             else
             {
@@ -55,7 +55,7 @@ namespace Ralrotix.Utility.DistrictSelect
             var district = getDistrict(DistrictName);
             var city = getCity(district.CityID);
             var province = getProvince(city.ProvinceID);
-            return province.Name.ToString() + city.Name.ToString() + district.Name.ToString();
+            return province.Name + city.Name + district.Name;
         }
 
         public static string getAddressInfoByDistrictID(int DistrictID)
@@ -63,7 +63,7 @@ namespace Ralrotix.Utility.DistrictSelect
             var district = getDistrict(DistrictID);
             var city = getCity(district.CityID);
             var province = getProvince(city.ProvinceID);
-            return province.Name.ToString() + city.Name.ToString() + district.Name.ToString();
+            return province.Name + city.Name + district.Name;
         }
 
         /// <summary>
@@ -108,15 +108,15 @@ namespace Ralrotix.Utility.DistrictSelect
 
         #region Regional - 大区
         /// <summary>
-        /// Loads every Regional element once per file version; the XmlTextReader is not closed
-        /// here, so the file handle is held until the reader is collected.
+        /// Loads every Regional element once per file version; the XmlTextReader is closed once
+        /// the file is read.
         /// </summary>
         public static IList<Regional> getRegionalList()
         {
             string key = "Regionals";
             // The null check and the later read are separate cache calls; two requests can both
-            // miss and both parse the file, and the entry can also expire between Insert and the
-            // read that returns it.
+            // miss and both parse the file. A miss returns the list it parsed, which the entry
+            // may already have lost again.
             if (HttpRuntime.Cache[key] == null)
             {
                 XmlTextReader xml = new XmlTextReader(urlRegionals);
@@ -130,14 +130,15 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new Regional() { RegionalID = int.Parse(xml["ID"]), Name = xml["RegionalName"] });
                     }
                 }
+                xml.Close();
                 // The dependency is created after the file has been read, so a change made while
                 // reading is not seen until the next edit.
                 CacheDependency dependency = new CacheDependency(urlRegionals);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
-            // Returns the cache entry rather than the local list; the cached list is shared by all
-            // callers, so changes made to it are seen by every later request until the file
-            // changes.
+            // The cached list is shared by all callers, so changes made to it are seen by every
+            // later request until the file changes.
             return (IList<Regional>)HttpRuntime.Cache[key];
         }
 
@@ -162,8 +163,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlRegionals);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Regional)HttpRuntime.Cache[key];
         }
@@ -188,8 +191,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlRegionals);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Regional)HttpRuntime.Cache[key];
         }
@@ -213,8 +218,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new Province() { ProvinceID = int.Parse(xml["ID"]), Name = xml["ProvinceName"], PY = xml["PY"], RegionalID = int.Parse(xml["RID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlProvinces);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<Province>)HttpRuntime.Cache[key];
         }
@@ -238,8 +245,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new Province() { ProvinceID = int.Parse(xml["ID"]), Name = xml["ProvinceName"], PY = xml["PY"], RegionalID = int.Parse(xml["RID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlProvinces);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<Province>)HttpRuntime.Cache[key];
         }
@@ -259,8 +268,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlProvinces);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Province)HttpRuntime.Cache[key];
         }
@@ -280,8 +291,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlProvinces);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Province)HttpRuntime.Cache[key];
         }
@@ -304,8 +317,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new City() { CityID = int.Parse(xml["ID"]), Name = xml["CityName"], PY = xml["PY"], ProvinceID = int.Parse(xml["PID"]), ZipCode = xml["ZipCode"] });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlCities);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<City>)HttpRuntime.Cache[key];
         }
@@ -325,8 +340,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new City() { CityID = int.Parse(xml["ID"]), Name = xml["CityName"], PY = xml["PY"], ProvinceID = int.Parse(xml["PID"]), ZipCode = xml["ZipCode"] });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlCities);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<City>)HttpRuntime.Cache[key];
         }
@@ -346,8 +363,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlCities);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (City)HttpRuntime.Cache[key];
         }
@@ -367,8 +386,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlCities);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (City)HttpRuntime.Cache[key];
         }
@@ -391,8 +412,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new District() { DistrictID = int.Parse(xml["ID"]), Name = xml["DistrictName"], PY = xml["PY"], CityID = int.Parse(xml["CID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlDistricts);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<District>)HttpRuntime.Cache[key];
         }
@@ -411,8 +434,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new District() { DistrictID = int.Parse(xml["ID"]), Name = xml["DistrictName"], PY = xml["PY"], CityID = int.Parse(xml["CID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlDistricts);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<District>)HttpRuntime.Cache[key];
         }
@@ -436,8 +461,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlDistricts);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (District)HttpRuntime.Cache[key];
         }
@@ -457,8 +484,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlDistricts);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (District)HttpRuntime.Cache[key];
         }
@@ -483,8 +512,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new Township() { TownshipID = int.Parse(xml["ID"]), Name = xml["TownshipName"], PY = xml["PY"], DistrictID = int.Parse(xml["DID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlTownships);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<Township>)HttpRuntime.Cache[key];
         }
@@ -505,8 +536,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         items.Add(new Township() { TownshipID = int.Parse(xml["ID"]), Name = xml["TownshipName"], PY = xml["PY"], DistrictID = int.Parse(xml["DID"]) });
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlTownships);
                 HttpRuntime.Cache.Insert(key, items, dependency);
+                return items;
             }
             return (IList<Township>)HttpRuntime.Cache[key];
         }
@@ -526,8 +559,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlTownships);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Township)HttpRuntime.Cache[key];
         }
@@ -549,8 +584,10 @@ namespace Ralrotix.Utility.DistrictSelect
                         break;
                     }
                 }
+                xml.Close();
                 CacheDependency dependency = new CacheDependency(urlTownships);
                 HttpRuntime.Cache.Insert(key, item, dependency);
+                return item;
             }
             return (Township)HttpRuntime.Cache[key];
         }
