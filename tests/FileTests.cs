@@ -61,7 +61,7 @@ namespace Ralrotix.Utility.Tests
             }
             var target = Path.Combine(folder, "out");
 
-            Assert.Equal(target + "a/b" + "two.txt", FileOperation.unZipFile(zip, target));
+            Assert.Equal(Path.Combine(target, "a", "b", "two.txt"), FileOperation.unZipFile(zip, target));
             Assert.Equal("内容 root.txt", File.ReadAllText(Path.Combine(target, "root.txt")));
             Assert.Equal("内容 a/one.txt", File.ReadAllText(Path.Combine(target, "a", "one.txt")));
             Assert.Equal("内容 a/b/two.txt", File.ReadAllText(Path.Combine(target, "a", "b", "two.txt")));

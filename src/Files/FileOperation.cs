@@ -92,7 +92,7 @@ namespace Ralrotix.Utility.Files
             HttpContext.Current.Response.Clear();
             HttpContext.Current.Response.AppendHeader("Content-Disposition", "attachment;filename=Templet." + strFileType);
             HttpContext.Current.Response.Charset = "UTF-8";
-            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.Default;//设置输出流为简体中文          
+            HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.UTF8;//设置输出流为UTF-8          
             HttpContext.Current.Response.ContentType = strContentType;//设置输出文件类型
             HttpContext.Current.Response.Write(strContent);
             HttpContext.Current.Response.End();
@@ -256,7 +256,7 @@ namespace Ralrotix.Utility.Files
                     {
                         continue;
                     }
-                    if (dir != " " && fileName == " ")
+                    if (dir != String.Empty && fileName == String.Empty)
                     {
                         if (!Directory.Exists(fileDir + "\\" + dir))
                         {
@@ -264,12 +264,12 @@ namespace Ralrotix.Utility.Files
                             Directory.CreateDirectory(path);  //生成压缩目录
                         }
                     }
-                    else if (dir == " " && fileName != " ")  //直接在根目录中解压文件
+                    else if (dir == String.Empty && fileName != String.Empty)  //直接在根目录中解压文件
                     {
                         path = fileDir;   //根目录下的文件名
                         rootFile = fileName;
                     }
-                    else if (dir != " " && fileName != " ")
+                    else if (dir != String.Empty && fileName != String.Empty)
                     {
                         path = fileDir + "\\" + dir;   //根目录下的第一级子文件夹下的文件
                         Directory.CreateDirectory(path);  //生成压缩目录
@@ -308,7 +308,7 @@ namespace Ralrotix.Utility.Files
                 }
                 s.Close();   //关闭压缩文件，释放内存，否则下次不能解压文件
 
-                return fileDir + rootDir + rootFile;  //返回的文件目录结构
+                return Path.Combine(fileDir, rootDir, rootFile);  //返回的文件目录结构
 
             }
             catch (Exception err)
@@ -346,6 +346,7 @@ namespace Ralrotix.Utility.Files
             {
                 process.Start();
                 process.WaitForExit();
+                process.Close();
             }
             catch (Exception err)
             {
@@ -389,6 +390,7 @@ namespace Ralrotix.Utility.Files
                     page.Draw(g);
 
                     bmp.Save(targetImageFile + "/Image" + i.ToString("D2") + ".JPG", ImageFormat.Jpeg);
+                    g.Dispose();
 
                 }
             }
