@@ -115,8 +115,8 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             string key = "Regionals";
             // The null check and the later read are separate cache calls; two requests can both
-            // miss and both parse the file. A miss returns the list it parsed, which the entry
-            // may already have lost again.
+            // miss and both parse the file. A miss returns the list it has just parsed, even if
+            // the cache drops the entry at once.
             if (HttpRuntime.Cache[key] == null)
             {
                 XmlTextReader xml = new XmlTextReader(urlRegionals);
