@@ -52,25 +52,25 @@ namespace Ralrotix.Utility
             // pass. The expected shape is root, then record elements, then ADD KEY VALUE elements.
             DataTable dataSource = new DataTable();
             #region Create Columns
-            using (StringReader sr11 = new StringReader(strContent))
+            using (StringReader sr = new StringReader(strContent))
             {
-                using (XmlReader reader11 = XmlReader.Create(sr11))
+                using (XmlReader reader = XmlReader.Create(sr))
                 {
-                    while (reader11.Read())
+                    while (reader.Read())
                     {
-                        if (reader11.Depth == 2)
+                        if (reader.Depth == 2)
                         {
-                            switch (reader11.NodeType)
+                            switch (reader.NodeType)
                             {
                                 case XmlNodeType.Element:
-                                    if (reader11.Name == "ADD" && reader11.HasAttributes)
+                                    if (reader.Name == "ADD" && reader.HasAttributes)
                                     {
-                                        if (reader11.MoveToAttribute("KEY"))
+                                        if (reader.MoveToAttribute("KEY"))
                                         {
-                                            string s11 = reader11.ReadContentAsString();
-                                            if (!dataSource.Columns.Contains(s11))
+                                            string key = reader.ReadContentAsString();
+                                            if (!dataSource.Columns.Contains(key))
                                             {
-                                                dataSource.Columns.Add(s11);
+                                                dataSource.Columns.Add(key);
                                             }
                                         }
                                     }
