@@ -40,7 +40,6 @@ namespace Ralrotix.Utility.Files
         /// false 以追加的方式写入文件</param>
         public static void WriteFile(string DirectoryPath, string FileName, string Content, bool newFile)
         {
-            FileStream fs;
             string str = string.Empty;
 
             if (!Directory.Exists(DirectoryPath))
@@ -49,8 +48,7 @@ namespace Ralrotix.Utility.Files
             }
             if (!File.Exists(FileName))
             {
-                fs = File.Create(FileName);
-                fs.Close();
+                File.Create(FileName).Close();
             }
 
             if (!newFile)
@@ -70,13 +68,11 @@ namespace Ralrotix.Utility.Files
         /// <param name="Content">文件内容</param>
         public static void WriteFile(string FileName, string Content)
         {
-            FileStream fs;
             string str = string.Empty;
 
             if (!File.Exists(FileName))
             {
-                fs = File.Create(FileName);
-                fs.Close();
+                File.Create(FileName).Close();
             }
 
             str = File.ReadAllText(FileName);
@@ -171,9 +167,9 @@ namespace Ralrotix.Utility.Files
         {
             StringBuilder sb = new StringBuilder("");
             int m = 1;
-            foreach (DataColumn dclome in oTable.Columns)
+            foreach (DataColumn dc in oTable.Columns)
             {
-                sb.Append(dclome.ColumnName.Replace(",", "，").Replace("\"", "\'"));
+                sb.Append(dc.ColumnName.Replace(",", "，").Replace("\"", "\'"));
                 if (m < oTable.Columns.Count)
                 {
                     sb.Append(",");
