@@ -56,14 +56,14 @@ namespace Ralrotix.Utility.Text
         /// <returns></returns>
         public static int[] OArrayToIntArray(Object[] o)
         {
-            int[] rsntArray = new int[o.Length];
+            int[] resultArray = new int[o.Length];
             for (int i = 0; i < o.Length; i++)
             {
                 // An element that does not parse becomes 0, since TryParse writes 0 on failure. A
                 // null element throws NullReferenceException from ToString.
-                int.TryParse(o[i].ToString(), out rsntArray[i]);
+                int.TryParse(o[i].ToString(), out resultArray[i]);
             }
-            return rsntArray;
+            return resultArray;
         }
         #endregion
 
@@ -75,14 +75,14 @@ namespace Ralrotix.Utility.Text
         /// <returns></returns>
         public static Guid[] OArrayToGuidArray(Object[] o)
         {
-            Guid[] rsntArray = new Guid[o.Length];
+            Guid[] resultArray = new Guid[o.Length];
             for (int i = 0; i < o.Length; i++)
             {
                 // An element that does not parse becomes Guid.Empty. A null element throws
                 // NullReferenceException from ToString.
-                Guid.TryParse(o[i].ToString(), out rsntArray[i]);
+                Guid.TryParse(o[i].ToString(), out resultArray[i]);
             }
-            return rsntArray;
+            return resultArray;
         }
         #endregion
 
@@ -157,7 +157,7 @@ namespace Ralrotix.Utility.Text
                 throw new InvalidOperationException();
             }
 
-            List<SelectListItem> rsnt = new List<SelectListItem>();
+            List<SelectListItem> result = new List<SelectListItem>();
             Type desType = typeof(DescriptionAttribute);
             FieldInfo[] fis = enumType.GetFields();
             foreach (FieldInfo fi in fis)
@@ -169,15 +169,15 @@ namespace Ralrotix.Utility.Text
                     if (objli.Length > 0)
                     {
                         DescriptionAttribute desAt = (DescriptionAttribute)objli[0];
-                        rsnt.Add(new SelectListItem() { Text = desAt.Description, Value = ((int)enumType.InvokeMember(fi.Name, BindingFlags.GetField, null, null, null)).ToString() });
+                        result.Add(new SelectListItem() { Text = desAt.Description, Value = ((int)enumType.InvokeMember(fi.Name, BindingFlags.GetField, null, null, null)).ToString() });
                     }
                     else
                     {
-                        rsnt.Add(new SelectListItem() { Text = fi.Name, Value = enumType.InvokeMember(fi.Name, BindingFlags.GetField, null, null, null).ToString() });
+                        result.Add(new SelectListItem() { Text = fi.Name, Value = enumType.InvokeMember(fi.Name, BindingFlags.GetField, null, null, null).ToString() });
                     }
                 }
             }
-            return rsnt;
+            return result;
         }
         #endregion
 
