@@ -31,12 +31,12 @@ namespace Ralrotix.Utility.Web
                     Seed = BitConverter.ToInt32(buffer, 0) & int.MaxValue;
                     if (Seed % 2 == 0)
                     {
-                        Chr = (char)(((ushort)'0') + ((ushort)(Seed / 2 % 10)));
+                        Chr = (char)('0' + Seed / 2 % 10);
                     }
                     else
                     {
                         // Letters are always uppercase A–Z.
-                        Chr = (char)(((ushort)'A') + ((ushort)(Seed / 2 % 26)));
+                        Chr = (char)('A' + Seed / 2 % 26);
                     }
                     result = result + Chr;
                 }
@@ -56,9 +56,8 @@ namespace Ralrotix.Utility.Web
             var stxt = "";
             for (var i = 0; i < num; i++)
             {
-                // Each element is already a byte[], which ChangeType returns unchanged. Two bytes
-                // are decoded into one character.
-                stxt += code.GetString((byte[])Convert.ChangeType(regcode[i], typeof(byte[])));
+                // Two bytes are decoded into one character.
+                stxt += code.GetString((byte[])regcode[i]);
             }
             return stxt;
         }
@@ -108,8 +107,8 @@ namespace Ralrotix.Utility.Web
                 // Two hex digits make one byte, for example "b" + "0" gives 0xB0, which is 176.
                 var byte1 = Convert.ToByte(str_r1 + str_r2, 16);
                 var byte2 = Convert.ToByte(str_r3 + str_r4, 16);
-                var str_r = new[] { byte1, byte2 };
-                bytes.SetValue(str_r, i);
+                var regionCode = new[] { byte1, byte2 };
+                bytes.SetValue(regionCode, i);
             }
 
             return bytes;
