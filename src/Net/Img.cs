@@ -26,7 +26,7 @@ namespace Ralrotix.Utility.Net
         {
             // FromFile keeps the source file locked until originalImage is disposed in the finally
             // block.
-            var originalImage = System.Drawing.Image.FromFile(originalImagePath); ;
+            var originalImage = System.Drawing.Image.FromFile(originalImagePath);
             var realWidth = width;
             var realHeight = height;
             var X = 0;
@@ -55,7 +55,7 @@ namespace Ralrotix.Utility.Net
                     // then scales it. Example: a 400x300 source to 120x80 gives 1.33 < 1.5, so the
                     // else branch keeps width 400 and height 400*80/120 = 266, with Y =
                     // (300-266)/2 = 17.
-                    if ((double)originalImage.Width / (double)originalImage.Height > (double)realWidth / (double)realHeight)
+                    if ((double)originalImage.Width / originalImage.Height > (double)realWidth / realHeight)
                     {
                         _originalHeight = originalImage.Height;
                         _originalWidth = originalImage.Height * realWidth / realHeight;
