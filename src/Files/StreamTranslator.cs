@@ -66,7 +66,7 @@ namespace Ralrotix.Utility.Files
             int l_BatchSize = 75;
             int l_BatchSize_Temp = l_BatchSize;
             //如果大于75进行分割流
-            if ( i_Length > 75 )
+            if ( i_Length > l_BatchSize )
             {
                 //判断是不是整数。如果不是多加一次.
                 if ( ( ( i_Length / l_BatchSize ) * l_BatchSize ) < i_Length )
