@@ -14,10 +14,9 @@ namespace Ralrotix.Utility
         /// <param name="SwichTime">实际检验的时间</param>
         public static DateTime SqlDateTimeMinValue(DateTime SwichTime)
         {
-            DateTime resTime = SwichTime;
             // Times earlier than SqlDateTime.MinValue (1 January 1753) are raised to that value so
             // they fit a SQL Server datetime column. Later times are returned unchanged.
-            if (resTime < DateTime.Parse(SqlDateTime.MinValue.ToString()))
+            if (SwichTime < DateTime.Parse(SqlDateTime.MinValue.ToString()))
             {
                 return DateTime.Parse(SqlDateTime.MinValue.ToString());
             }

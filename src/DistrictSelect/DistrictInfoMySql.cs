@@ -25,8 +25,7 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             // The three IDs are looked up independently. The code never checks that the city
             // belongs to the province or the district to the city.
-            var s = AddressID;
-            string[] ss = s.Split('|');
+            string[] ss = AddressID.Split('|');
             // Only a code with exactly three '|'-separated parts is resolved. Any other shape,
             // such as "111|112", returns an empty string instead of throwing.
             if (ss.Length == 3)
@@ -89,8 +88,7 @@ namespace Ralrotix.Utility.DistrictSelect
         {
             // This is the reverse of getAddressInfo, mapping "province|city|district" names to
             // "provinceID|cityID|districtID".
-            var s = AddressInfo;
-            string[] ss = s.Split('|');
+            string[] ss = AddressInfo.Split('|');
             // As with getAddressInfo, only input with exactly three '|'-separated parts is
             // handled. Anything else yields an empty string.
             if (ss.Length == 3)

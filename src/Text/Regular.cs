@@ -29,9 +29,7 @@ namespace Ralrotix.Utility.Text
         {
             // A new Regex is built on every call. Only the first match is returned. When nothing
             // matches, Success is false rather than the result being null.
-            Regex regTemp = new Regex(pattern, options);
-            Match matchReg = regTemp.Match(content);
-            return matchReg;
+            return new Regex(pattern, options).Match(content);
         }//end of GetContentByReg
     }//end of class Regular
 }
