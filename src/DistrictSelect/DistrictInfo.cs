@@ -76,7 +76,7 @@ namespace Ralrotix.Utility.DistrictSelect
             District district = getDistrict(DistrictID);
             City city = getCity(district.CityID);
             Province province = getProvince(city.ProvinceID);
-            return province.ProvinceID.ToString() + "|" + city.CityID.ToString() + "|" + district.DistrictID.ToString(); ;
+            return province.ProvinceID.ToString() + "|" + city.CityID.ToString() + "|" + district.DistrictID.ToString();
         }
         #region IList<District> List;
 
@@ -84,25 +84,25 @@ namespace Ralrotix.Utility.DistrictSelect
         /// 获取Xml大区数据.
         /// </summary>
         /// <returns>返回一个地区列表对象.</returns>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.Regional> getRegionalList()
+        public static IList<Regional> getRegionalList()
         {
             // The Name check is true for both start and end tags. HasAttributes lets only start
             // tags that carry attributes through, so each element is added once.
             StringReader rdr = new StringReader(DistrictSelect.Regionals);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.Regional> Regionals = new List<Ralrotix.Utility.DistrictSelect.Entity.Regional>();
+            List<Regional> Regionals = new List<Regional>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("Regional") && myReader.HasAttributes)
                 {
                     // int.Parse throws if a Regional element has no ID attribute or has a
                     // non-numeric one.
-                    Regionals.Add(new Ralrotix.Utility.DistrictSelect.Entity.Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] });
+                    Regionals.Add(new Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] });
                 }
             }
             return Regionals;
         }
-        public static Ralrotix.Utility.DistrictSelect.Entity.Regional getRegional(int ID)
+        public static Regional getRegional(int ID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Regionals);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -113,13 +113,13 @@ namespace Ralrotix.Utility.DistrictSelect
                 // has attributes but no ID makes the Equals call throw.
                 if (myReader.Name.Equals("Regional") && myReader.HasAttributes && myReader["ID"].Equals(ID.ToString()))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] };
+                    return new Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] };
                 }
             }
             // A miss gives a Regional with RegionalID 0 and Name null.
-            return new Ralrotix.Utility.DistrictSelect.Entity.Regional();
+            return new Regional();
         }
-        public static Ralrotix.Utility.DistrictSelect.Entity.Regional getRegional(string RegionalName)
+        public static Regional getRegional(string RegionalName)
         {
             StringReader rdr = new StringReader(DistrictSelect.Regionals);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -129,10 +129,10 @@ namespace Ralrotix.Utility.DistrictSelect
                 // order is returned.
                 if (myReader.Name.Equals("Regional") && myReader.HasAttributes && myReader["RegionalName"].Equals(RegionalName))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] };
+                    return new Regional { RegionalID = int.Parse(myReader["ID"]), Name = myReader["RegionalName"] };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.Regional();
+            return new Regional();
         }
         #region Province;
 
@@ -140,19 +140,19 @@ namespace Ralrotix.Utility.DistrictSelect
         /// 获取Xml省份数据.
         /// </summary>
         /// <returns>返回一个省份列表对象.</returns>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.Province> getProvinceList()
+        public static IList<Province> getProvinceList()
         {
 
             StringReader rdr = new StringReader(DistrictSelect.Provinces);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.Province> Provinces = new List<Ralrotix.Utility.DistrictSelect.Entity.Province>();
+            List<Province> Provinces = new List<Province>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("Province") && myReader.HasAttributes)
                 {
                     // PY comes through as read, so a missing PY attribute gives null. A missing ID
                     // or RID attribute makes int.Parse throw.
-                    Provinces.Add(new Ralrotix.Utility.DistrictSelect.Entity.Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) });
+                    Provinces.Add(new Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) });
                 }
             }
             return Provinces;
@@ -162,22 +162,22 @@ namespace Ralrotix.Utility.DistrictSelect
         /// Returns the provinces whose RID text equals RegionalID, in document order. An unknown
         /// RegionalID gives an empty list.
         /// </summary>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.Province> getProvinceList(int RegionalID)
+        public static IList<Province> getProvinceList(int RegionalID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Provinces);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.Province> Provinces = new List<Ralrotix.Utility.DistrictSelect.Entity.Province>();
+            List<Province> Provinces = new List<Province>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("Province") && myReader.HasAttributes && myReader["RID"].Equals(RegionalID.ToString()))
                 {
-                    Provinces.Add(new Ralrotix.Utility.DistrictSelect.Entity.Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) });
+                    Provinces.Add(new Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) });
                 }
             }
             return Provinces;
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.Province getProvince(int ID)
+        public static Province getProvince(int ID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Provinces);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -185,15 +185,15 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 if (myReader.Name.Equals("Province") && myReader.HasAttributes && myReader["ID"].Equals(ID.ToString()))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) };
+                    return new Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) };
                 }
             }
             // A miss returns a default Province, not null, so callers cannot detect "not found"
             // with a null check.
-            return new Ralrotix.Utility.DistrictSelect.Entity.Province();
+            return new Province();
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.Province getProvince(string ProvinceName)
+        public static Province getProvince(string ProvinceName)
         {
             StringReader rdr = new StringReader(DistrictSelect.Provinces);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -201,10 +201,10 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 if (myReader.Name.Equals("Province") && myReader.HasAttributes && myReader["ProvinceName"].Equals(ProvinceName))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) };
+                    return new Province { ProvinceID = int.Parse(myReader["ID"]), Name = myReader["ProvinceName"], PY = myReader["PY"], RegionalID = int.Parse(myReader["RID"]) };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.Province();
+            return new Province();
         }
         #endregion
         #region City
@@ -212,11 +212,11 @@ namespace Ralrotix.Utility.DistrictSelect
         /// 获取本Xml城市数据.
         /// </summary>
         /// <returns>返回一个城市列表对象.</returns>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.City> getCityList()
+        public static IList<City> getCityList()
         {
             StringReader rdr = new StringReader(DistrictSelect.Cities);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.City> Citys = new List<Ralrotix.Utility.DistrictSelect.Entity.City>();
+            List<City> Citys = new List<City>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("City") && myReader.HasAttributes)
@@ -224,7 +224,7 @@ namespace Ralrotix.Utility.DistrictSelect
 
                     // PY and ZipCode are copied as read and are null when the attribute is
                     // missing. ID and PID are required by Int32.Parse.
-                    Citys.Add(new Ralrotix.Utility.DistrictSelect.Entity.City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] });
+                    Citys.Add(new City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] });
                 }
             }
             return Citys;
@@ -234,23 +234,23 @@ namespace Ralrotix.Utility.DistrictSelect
         /// Cities whose PID text equals ProvinceID, in document order. The list is empty when none
         /// match.
         /// </summary>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.City> getCityList(int ProvinceID)
+        public static IList<City> getCityList(int ProvinceID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Cities);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.City> Citys = new List<Ralrotix.Utility.DistrictSelect.Entity.City>();
+            List<City> Citys = new List<City>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("City") && myReader.HasAttributes && myReader["PID"].Equals(ProvinceID.ToString()))
                 {
 
-                    Citys.Add(new Ralrotix.Utility.DistrictSelect.Entity.City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] });
+                    Citys.Add(new City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] });
                 }
             }
             return Citys;
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.City getCity(int ID)
+        public static City getCity(int ID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Cities);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -258,13 +258,13 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 if (myReader.Name.Equals("City") && myReader.HasAttributes && myReader["ID"].Equals(ID.ToString()))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] };
+                    return new City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.City();
+            return new City();
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.City getCity(string CityName)
+        public static City getCity(string CityName)
         {
             StringReader rdr = new StringReader(DistrictSelect.Cities);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -274,10 +274,10 @@ namespace Ralrotix.Utility.DistrictSelect
                 // the same name are never reached.
                 if (myReader.Name.Equals("City") && myReader.HasAttributes && myReader["CityName"].Equals(CityName))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] };
+                    return new City { CityID = Int32.Parse(myReader["ID"]), Name = myReader["CityName"], PY = myReader["PY"], ProvinceID = Int32.Parse(myReader["PID"]), ZipCode = myReader["ZipCode"] };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.City();
+            return new City();
         }
         #endregion
         #region District
@@ -285,16 +285,16 @@ namespace Ralrotix.Utility.DistrictSelect
         /// 获取本Xml区域数据.
         /// </summary>
         /// <returns>返回一个区域列表对象.</returns>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.District> getDistrictList()
+        public static IList<District> getDistrictList()
         {
             StringReader rdr = new StringReader(DistrictSelect.Districts);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.District> Districts = new List<Ralrotix.Utility.DistrictSelect.Entity.District>();
+            List<District> Districts = new List<District>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("District") && myReader.HasAttributes)
                 {
-                    Districts.Add(new Ralrotix.Utility.DistrictSelect.Entity.District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) });
+                    Districts.Add(new District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) });
                 }
             }
             return Districts;
@@ -304,22 +304,22 @@ namespace Ralrotix.Utility.DistrictSelect
         /// Districts whose CID text equals CityID, in document order. The list is empty when none
         /// match.
         /// </summary>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.District> getDistrictList(int CityID)
+        public static IList<District> getDistrictList(int CityID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Districts);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.District> Districts = new List<Ralrotix.Utility.DistrictSelect.Entity.District>();
+            List<District> Districts = new List<District>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("District") && myReader.HasAttributes && myReader["CID"].Equals(CityID.ToString()))
                 {
-                    Districts.Add(new Ralrotix.Utility.DistrictSelect.Entity.District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) });
+                    Districts.Add(new District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) });
                 }
             }
             return Districts;
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.District getDistrict(int ID)
+        public static District getDistrict(int ID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Districts);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -327,13 +327,13 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 if (myReader.Name.Equals("District") && myReader.HasAttributes && myReader["ID"].Equals(ID.ToString()))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) };
+                    return new District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.District();
+            return new District();
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.District getDistrict(string DistrictName)
+        public static District getDistrict(string DistrictName)
         {
             StringReader rdr = new StringReader(DistrictSelect.Districts);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -343,10 +343,10 @@ namespace Ralrotix.Utility.DistrictSelect
                 // and getAddressIDByDistrictName rely on.
                 if (myReader.Name.Equals("District") && myReader.HasAttributes && myReader["DistrictName"].Equals(DistrictName))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) };
+                    return new District { DistrictID = Int32.Parse(myReader["ID"]), Name = myReader["DistrictName"], PY = myReader["PY"], CityID = Int32.Parse(myReader["CID"]) };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.District();
+            return new District();
         }
         #endregion
         #region Township
@@ -354,16 +354,16 @@ namespace Ralrotix.Utility.DistrictSelect
         /// 获取本Xml城镇数据.
         /// </summary>
         /// <returns>返回一个城镇列表对象.</returns>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.Township> getTownshipList()
+        public static IList<Township> getTownshipList()
         {
             StringReader rdr = new StringReader(DistrictSelect.Townships);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.Township> Townships = new List<Ralrotix.Utility.DistrictSelect.Entity.Township>();
+            List<Township> Townships = new List<Township>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("Township") && myReader.HasAttributes)
                 {
-                    Townships.Add(new Ralrotix.Utility.DistrictSelect.Entity.Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) });
+                    Townships.Add(new Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) });
                 }
             }
             return Townships;
@@ -373,23 +373,23 @@ namespace Ralrotix.Utility.DistrictSelect
         /// Townships whose DID text equals DistrictID, in document order. The list is empty when
         /// none match.
         /// </summary>
-        public static IList<Ralrotix.Utility.DistrictSelect.Entity.Township> getTownshipList(int DistrictID)
+        public static IList<Township> getTownshipList(int DistrictID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Townships);
             XmlTextReader myReader = new XmlTextReader(rdr);
-            List<Ralrotix.Utility.DistrictSelect.Entity.Township> Townships = new List<Ralrotix.Utility.DistrictSelect.Entity.Township>();
+            List<Township> Townships = new List<Township>();
             while (myReader.Read())
             {
                 if (myReader.Name.Equals("Township") && myReader.HasAttributes && myReader["DID"].Equals(DistrictID.ToString()))
                 {
 
-                    Townships.Add(new Ralrotix.Utility.DistrictSelect.Entity.Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) });
+                    Townships.Add(new Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) });
                 }
             }
             return Townships;
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.Township getTownship(int ID)
+        public static Township getTownship(int ID)
         {
             StringReader rdr = new StringReader(DistrictSelect.Townships);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -397,13 +397,13 @@ namespace Ralrotix.Utility.DistrictSelect
             {
                 if (myReader.Name.Equals("Township") && myReader.HasAttributes && myReader["ID"].Equals(ID.ToString()))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) };
+                    return new Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.Township();
+            return new Township();
         }
 
-        public static Ralrotix.Utility.DistrictSelect.Entity.Township getTownship(string TownshipName)
+        public static Township getTownship(string TownshipName)
         {
             StringReader rdr = new StringReader(DistrictSelect.Townships);
             XmlTextReader myReader = new XmlTextReader(rdr);
@@ -412,10 +412,10 @@ namespace Ralrotix.Utility.DistrictSelect
                 // The name match is exact, and a miss returns a default Township rather than null.
                 if (myReader.Name.Equals("Township") && myReader.HasAttributes && myReader["TownshipName"].Equals(TownshipName))
                 {
-                    return new Ralrotix.Utility.DistrictSelect.Entity.Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) };
+                    return new Township { TownshipID = Int32.Parse(myReader["ID"]), Name = myReader["TownshipName"], PY = myReader["PY"], DistrictID = Int32.Parse(myReader["DID"]) };
                 }
             }
-            return new Ralrotix.Utility.DistrictSelect.Entity.Township();
+            return new Township();
         }
         #endregion
         #endregion
