@@ -18,14 +18,14 @@ namespace Ralrotix.Utility.Net
             string returnUserIP = string.Empty;
             if (context.Request.ServerVariables["HTTP_VIA"] != null && context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
             {
-                returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',')[0].Trim();
+                returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',')[0].Trim();
                 //因为使用了代理,所以取HTTP_X_FORWARDED_FOR
                 //HTTP_VIA
                 if (returnUserIP.StartsWith("192.168."))
                 {
-                    if (context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',').Length > 1)
+                    if (context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',').Length > 1)
                     {
-                        returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',')[1].Trim();
+                        returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',')[1].Trim();
                     }
                 }
             }
@@ -36,13 +36,13 @@ namespace Ralrotix.Utility.Net
                 // client wrote the header itself.
                 if (context.Request.ServerVariables["HTTP_VIA"] != null && context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
                 {
-                    returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',')[0].Trim();
+                    returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',')[0].Trim();
 
                     if (returnUserIP.StartsWith("192.168."))
                     {
-                        if (context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',').Length > 1)
+                        if (context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',').Length > 1)
                         {
-                            returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString().Split(',')[1].Trim();
+                            returnUserIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',')[1].Trim();
                         }
                     }
                 }
@@ -52,7 +52,7 @@ namespace Ralrotix.Utility.Net
             {
                 if (context.Request.ServerVariables["REMOTE_ADDR"] != null)
                 {
-                    returnUserIP = context.Request.ServerVariables["REMOTE_ADDR"].ToString();
+                    returnUserIP = context.Request.ServerVariables["REMOTE_ADDR"];
                 }
             }
 
